@@ -1,0 +1,78 @@
+using UnityEngine;
+
+namespace Platforms.Moving
+{
+    public class PlatformMoving : Platforms.PlatformBase
+    {
+        public int m_iCycleLengthInSecs = 6;
+        public Vector2 m_EndPos = Vector2.zero;
+
+        private Vector3 m_StartPos = Vector3.zero;
+
+        private int m_iBirthFrame;
+        private int m_iCurrentFrame;
+        private float m_fCyclePosition;
+
+        private Transform Instance;
+
+        // Use this for initialization
+        void Start()
+        {
+            Instance = transform;
+            m_StartPos = Instance.position;
+            m_iBirthFrame = Time.frameCount;
+            m_iCurrentFrame = m_iBirthFrame;
+        }
+
+        // Update is called once per frame
+        void Update()
+        {
+            m_iCurrentFrame = (Time.frameCount - m_iBirthFrame) % (m_iCycleLengthInSecs * c_iFramesPerSecond);
+
+            m_fCyclePosition = (float)m_iCurrentFrame / (m_iCycleLengthInSecs * c_iFramesPerSecond);
+        }
+
+        void FixedUpdate()
+        {
+            if( m_fCyclePosition < 0.5 )
+            {
+                if( m_fCyclePosition < 0.125f )
+                {
+                    Instance.position = Vector2.Lerp(m_StartPos, m_EndPos, 
+                                                            m_fCyclePosition * 8.0f * (m_fCyclePosition * 8.0f) / 8.0f * 0.5f);
+                }
+                else if( m_fCyclePosition > 0.375f )
+                {
+                    float fSpam = 0.5f - m_fCyclePosition;
+                    Instance.position = Vector2.Lerp(m_StartPos, m_EndPos,
+                                                            1.0f - fSpam * 8.0f * (fSpam * 8.0f) / 8.0f * 0.5f);
+                }
+                else
+                {
+                   Instance.position = Vector2.Lerp(m_StartPos, m_EndPos, 
+                                                        ((m_fCyclePosition - 0.125f) * 3.5f + 0.5f / 8.0f));
+                }
+            }
+            else
+            {
+                if( m_fCyclePosition < 0.625f)
+                {
+                    float fSpam = m_fCyclePosition - 0.5f;
+                    Instance.position = Vector2.Lerp(m_EndPos, m_StartPos,
+                                                    fSpam * 8.0f * (fSpam * 8.0f) / 8.0f * 0.5f);
+                }
+                else if(m_fCyclePosition > 0.875f)
+                {
+                    float fSpam = 1.0f - m_fCyclePosition;
+                    Instance.position = Vector2.Lerp(m_EndPos, m_StartPos,
+                                                        1.0f - fSpam * 8.0f * (fSpam * 8.0f) / 8.0f * 0.5f);
+                } 
+                else
+                {
+                    Instance.position = Vector2.Lerp(m_EndPos, m_StartPos,
+                                                        (m_fCyclePosition - 0.625f) * 3.5f + 0.5f / 8.0f);
+                }
+            }
+        }
+    }
+}
