@@ -48,14 +48,13 @@ public class BreakablePlatformTests
         Land(2.9f, 4.0f);
 
         Assert.False(m_Platform.gameObject.GetComponent<PolygonCollider2D>().enabled);
-        Assert.Same(m_Platform.m_SFXBreaking, m_Platform.audio.clip);
-        Assert.True(m_Platform.audio.isPlaying);
         Assert.All(m_Fragments, g => Assert.True(g.GetComponent<PolygonCollider2D>().enabled && !g.rigidbody2D.isKinematic && g.transform.parent == null));
         Assert.Equal(new[] { 0.0f, 0.0f, -1.0f }, m_Fragments.Select(g => System.Math.Sign(g.rigidbody2D.velocity.y) * 1.0f));
 
         Engine.StepFrame();
         Assert.True(m_Platform == null);
         Assert.All(m_Fragments, g => Assert.True(g != null));
+        Assert.Contains(Engine.Objects, g => g.GetComponent<AudioSource>() is AudioSource Source && Source.clip == m_Platform.m_SFXBreaking && Source.isPlaying);
     }
 
     [Fact]

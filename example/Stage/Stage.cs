@@ -155,7 +155,8 @@ public static class Stage
         gCharacter.rigidbody2D.velocity = new Vector2(0.0f, -5.0f);
         Say("character lands at " + gCharacter.transform.position + " with mass x speed " + gCharacter.rigidbody2D.mass * gCharacter.rigidbody2D.velocity.magnitude);
         Engine.ReportContact(gCharacter, Platform.gameObject, false);
-        Say("platform collider on: " + Platform.gameObject.GetComponent<PolygonCollider2D>().enabled + ", " + Platform.audio.clip.name + " playing: " + Platform.audio.isPlaying);
+        AudioSource Breaking = Engine.Objects.Select(g => g.GetComponent<AudioSource>()).First(a => a != null && a.clip == Platform.m_SFXBreaking);
+        Say("platform collider on: " + Platform.gameObject.GetComponent<PolygonCollider2D>().enabled + ", " + Breaking.clip.name + " playing: " + Breaking.isPlaying + " at " + Breaking.transform.position);
         foreach (GameObject gFragment in Fragments)
         {
             Say(gFragment.name + " freed: parented " + (gFragment.transform.parent != null) + ", collider on " + gFragment.GetComponent<PolygonCollider2D>().enabled +
@@ -193,6 +194,7 @@ public static class Stage
             {
                 Watch(gFragment.name, gFragment == null ? "gone" : "colour " + gFragment.GetComponent<SpriteRenderer>().color);
             }
+            Watch("breaking sound", Breaking.isPlaying ? "playing at " + Breaking.transform.position : "ended");
             Watch("splinters in the scene", Engine.Objects.Count(g => g.GetComponent<SplinterFragment>() != null).ToString());
 
             PlatformBreakable NextPlatform = Find<PlatformBreakable>();

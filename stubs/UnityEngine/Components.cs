@@ -48,7 +48,7 @@ namespace UnityEngine
     }
 
     ///<summary>
-    /// Plays a clip; it is playing for the clip's length from the frame of Play
+    /// Plays a clip; it is playing for the clip's length from the frame of Play, until its object leaves the scene
     ///</summary>
     public class AudioSource : Behaviour
     {
@@ -58,12 +58,23 @@ namespace UnityEngine
 
         public bool isPlaying
         {
-            get { return clip != null && m_iPlayFrame >= 0 && Time.frameCount < m_iPlayFrame + clip.length / Time.deltaTime; }
+            get { return clip != null && m_iPlayFrame >= 0 && Time.frameCount < m_iPlayFrame + clip.length / Time.deltaTime && !Gone; }
         }
 
         public void Play()
         {
             m_iPlayFrame = Time.frameCount;
+        }
+
+        //Plays the clip from an object of its own at the position, which leaves the scene when the clip ends
+        public static void PlayClipAtPoint(AudioClip a_Clip, Vector3 a_v3Position)
+        {
+            GameObject gOneShot = new GameObject("One shot audio");
+            gOneShot.transform.position = a_v3Position;
+            gOneShot.m_iEndFrame = Time.frameCount + (int)System.Math.Ceiling(a_Clip.length / Time.deltaTime);
+            AudioSource Source = gOneShot.AddComponent<AudioSource>();
+            Source.clip = a_Clip;
+            Source.Play();
         }
     }
 

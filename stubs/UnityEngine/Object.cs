@@ -97,6 +97,7 @@ namespace UnityEngine
         internal List<Component> m_Components = new List<Component>();
         internal bool m_bPrefab;
         internal bool m_bDestroyed;
+        internal int m_iEndFrame = int.MaxValue;
         internal bool m_bGone;
 
         public GameObject(string a_sName)

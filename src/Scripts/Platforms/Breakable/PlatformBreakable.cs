@@ -86,9 +86,8 @@ namespace Platforms.Breakable
 
         private void BreakPlatform(Vector3 a_v3ImpactPos, float a_fImpactForce, Vector2 a_v2ImpactVelocities, float a_fMassOfImpactObject)
         {
-            //Play the breaking sound
-            audio.clip = m_SFXBreaking;
-            audio.Play();
+            //Play the breaking sound where the platform was, since the platform is destroyed at once
+            AudioSource.PlayClipAtPoint(m_SFXBreaking, transform.position);
 
             //Make sure our platform is not a platform now
             gameObject.GetComponent<PolygonCollider2D>().enabled = false;
