@@ -65,7 +65,7 @@ namespace PlatformManager
                                         transform.rotation) as GameObject;
 
             //Let it know what platform it is under
-            g.GetComponent<Platforms.Weight.PlatformWeight>().getPlatformManger(gameObject);
+            g.GetComponent<Platforms.Weight.PlatformWeight>().ReceivePlatformManager(gameObject);
 
             //Keep track of the platform so it doesn't spawn in two at once
             m_gOCurrentPlatform = g;

@@ -41,7 +41,7 @@ namespace Platforms.Weight
             }
         }
 
-        public void getPlatformManger(GameObject a_PlatformManager)
+        public void ReceivePlatformManager(GameObject a_PlatformManager)
         {
             m_PlatformManager = a_PlatformManager;
         }
