@@ -13,13 +13,13 @@ namespace Platforms.Moving
         private int m_iCurrentFrame;
         private float m_fCyclePosition;
 
-        private Transform Instance;
+        private Transform m_Transform;
 
         // Use this for initialization
         void Start()
         {
-            Instance = transform;
-            m_StartPos = Instance.position;
+            m_Transform = transform;
+            m_StartPos = m_Transform.position;
             m_iBirthFrame = Time.frameCount;
             m_iCurrentFrame = m_iBirthFrame;
         }
@@ -38,18 +38,18 @@ namespace Platforms.Moving
             {
                 if( m_fCyclePosition < 0.125f )
                 {
-                    Instance.position = Vector2.Lerp(m_StartPos, m_EndPos, 
+                    m_Transform.position = Vector2.Lerp(m_StartPos, m_EndPos, 
                                                             m_fCyclePosition * 8.0f * (m_fCyclePosition * 8.0f) / 8.0f * 0.5f);
                 }
                 else if( m_fCyclePosition > 0.375f )
                 {
-                    float fSpam = 0.5f - m_fCyclePosition;
-                    Instance.position = Vector2.Lerp(m_StartPos, m_EndPos,
-                                                            1.0f - fSpam * 8.0f * (fSpam * 8.0f) / 8.0f * 0.5f);
+                    float fSpan = 0.5f - m_fCyclePosition;
+                    m_Transform.position = Vector2.Lerp(m_StartPos, m_EndPos,
+                                                            1.0f - fSpan * 8.0f * (fSpan * 8.0f) / 8.0f * 0.5f);
                 }
                 else
                 {
-                   Instance.position = Vector2.Lerp(m_StartPos, m_EndPos, 
+                   m_Transform.position = Vector2.Lerp(m_StartPos, m_EndPos, 
                                                         ((m_fCyclePosition - 0.125f) * 3.5f + 0.5f / 8.0f));
                 }
             }
@@ -57,19 +57,19 @@ namespace Platforms.Moving
             {
                 if( m_fCyclePosition < 0.625f)
                 {
-                    float fSpam = m_fCyclePosition - 0.5f;
-                    Instance.position = Vector2.Lerp(m_EndPos, m_StartPos,
-                                                    fSpam * 8.0f * (fSpam * 8.0f) / 8.0f * 0.5f);
+                    float fSpan = m_fCyclePosition - 0.5f;
+                    m_Transform.position = Vector2.Lerp(m_EndPos, m_StartPos,
+                                                    fSpan * 8.0f * (fSpan * 8.0f) / 8.0f * 0.5f);
                 }
                 else if(m_fCyclePosition > 0.875f)
                 {
-                    float fSpam = 1.0f - m_fCyclePosition;
-                    Instance.position = Vector2.Lerp(m_EndPos, m_StartPos,
-                                                        1.0f - fSpam * 8.0f * (fSpam * 8.0f) / 8.0f * 0.5f);
+                    float fSpan = 1.0f - m_fCyclePosition;
+                    m_Transform.position = Vector2.Lerp(m_EndPos, m_StartPos,
+                                                        1.0f - fSpan * 8.0f * (fSpan * 8.0f) / 8.0f * 0.5f);
                 } 
                 else
                 {
-                    Instance.position = Vector2.Lerp(m_EndPos, m_StartPos,
+                    m_Transform.position = Vector2.Lerp(m_EndPos, m_StartPos,
                                                         (m_fCyclePosition - 0.625f) * 3.5f + 0.5f / 8.0f);
                 }
             }
