@@ -8,7 +8,7 @@ namespace Platforms.Breakable
         private const float c_fFlinchGuardedRating = 1.0f;
 
         private const int c_iFragmentationLifeInFrames = c_iFramesPerSecond * 3;
-        private const int c_iFragmentDispurseFrame = c_iFragmentationLifeInFrames - 20;
+        private const int c_iFragmentDisperseFrame = c_iFragmentationLifeInFrames - 20;
 
         public AudioClip m_SFXFragmentCollision;
         public float c_fMinForceToCauseCharFlinch = 80.0f;
@@ -42,7 +42,7 @@ namespace Platforms.Breakable
                 {
                     Destroy(gameObject);
                 }
-                else if (m_iCurrentFrame >= m_iFrameOfFragmentation + c_iFragmentDispurseFrame)
+                else if (m_iCurrentFrame >= m_iFrameOfFragmentation + c_iFragmentDisperseFrame)
                 {
                     gameObject.GetComponent<SpriteRenderer>().color = Color.black;
                 }
@@ -74,7 +74,7 @@ namespace Platforms.Breakable
                     {
                         if ((fImpactForce) >= m_fFragmentBig)
                         {
-                            for (float iSplinters = fImpactForce; iSplinters > 0; iSplinters -= (m_fFragmentSmall * 2.0f))
+                            for (float fForceLeft = fImpactForce; fForceLeft > 0; fForceLeft -= (m_fFragmentSmall * 2.0f))
                             {
                                 iRandomActivation = Random.Range(0, 3);
                                 switch (iRandomActivation)
