@@ -58,7 +58,7 @@ namespace Platforms.Breakable
         {
             float fImpactForce;
 
-            switch (a_Collider.gameObject.tag.ToString())
+            switch (a_Collider.gameObject.tag)
             {
                 case "Character":
                     //if moving quick

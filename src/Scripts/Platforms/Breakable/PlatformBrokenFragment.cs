@@ -65,14 +65,14 @@ namespace Platforms.Breakable
             float fImpactForce;
             int iRandomActivation;
 
-            switch (a_Collider.gameObject.tag.ToString())
+            switch (a_Collider.gameObject.tag)
             {
                 case "Character":
                     fImpactForce = a_Collider.rigidbody.mass * a_Collider.rigidbody.velocity.magnitude;
 
-                    if ((fImpactForce) >= m_fFragmentationCollisionForceForSFX)
+                    if (fImpactForce >= m_fFragmentationCollisionForceForSFX)
                     {
-                        if ((fImpactForce) >= m_fFragmentBig)
+                        if (fImpactForce >= m_fFragmentBig)
                         {
                             for (float fForceLeft = fImpactForce; fForceLeft > 0; fForceLeft -= (m_fFragmentSmall * 2.0f))
                             {
@@ -97,7 +97,7 @@ namespace Platforms.Breakable
                                 }
                             }
                         }
-                        else if ((fImpactForce) >= m_fFragmentSmall)
+                        else if (fImpactForce >= m_fFragmentSmall)
                         {
                             iRandomActivation = Random.Range(0, 3);
                             switch (iRandomActivation)
