@@ -50,7 +50,7 @@ namespace BreakPlatformManager
             //Find what platform to spawn
             int iPlatRef = Random.Range(0, m_pFSpawnablePlatforms.Length);
             //Instantiate
-            GameObject g =
+            GameObject gPlatform =
                 Object.Instantiate(m_pFSpawnablePlatforms[iPlatRef],
                                    new Vector3(transform.position.x + a_v2PosOffset.x,
                                                transform.position.y + a_v2PosOffset.y,
@@ -58,9 +58,9 @@ namespace BreakPlatformManager
                                                Quaternion.identity) as GameObject;
 
             //Assign the manager to be used
-            g.GetComponent<Platforms.Breakable.PlatformBreakable>().ReceiveManager(gameObject, a_v2PosOffset, a_fTimeOffset);
+            gPlatform.GetComponent<Platforms.Breakable.PlatformBreakable>().ReceiveManager(gameObject, a_v2PosOffset, a_fTimeOffset);
             //Store the now spawned in platform
-            m_CurrentPlatform = g;
+            m_CurrentPlatform = gPlatform;
         }
     }
 }

@@ -60,15 +60,15 @@ namespace PlatformManager
             //Find the platform
             int iPlatIndex = Random.Range(0, pF_CloudPrefabs.Length);
 
-            GameObject g = Instantiate(pF_CloudPrefabs[iPlatIndex],
-                                        transform.position,
-                                        transform.rotation) as GameObject;
+            GameObject gPlatform = Instantiate(pF_CloudPrefabs[iPlatIndex],
+                                                transform.position,
+                                                transform.rotation) as GameObject;
 
             //Let it know what platform it is under
-            g.GetComponent<Platforms.Weight.PlatformWeight>().ReceivePlatformManager(gameObject);
+            gPlatform.GetComponent<Platforms.Weight.PlatformWeight>().ReceivePlatformManager(gameObject);
 
             //Keep track of the platform so it doesn't spawn in two at once
-            m_gOCurrentPlatform = g;
+            m_gOCurrentPlatform = gPlatform;
             return true;
         }
 
